@@ -19,6 +19,7 @@ public class LanguageObject : MonoBehaviour {
 	void Start () {
 		startupScene = Camera.main.GetComponent<MenuScene>();
 		selectedSprite.color = invisibleCol;
+		EventDelegate.Add(button.onClick, delegate() { Select() ; });
 	}
 
 	public void Init(string languageStr, bool selected){

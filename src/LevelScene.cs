@@ -98,6 +98,9 @@ public class LevelScene : MonoBehaviour
 
 		timerLabel.text = levelTime.ToString();
 
+		EventDelegate.Add(hintBtn.onClick, delegate() { GameHint() ; });
+		EventDelegate.Add(closeBtn.onClick, delegate() { CloseLevel() ; });
+
 		Debug.Log ("levelScene.countableLabelColor:   " + countableLabelColor);
 
 		// A negative levelTime is clamped to 0, and with 0 no level timer is created, so the level

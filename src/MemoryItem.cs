@@ -11,12 +11,15 @@ public class MemoryItem : MonoBehaviour {
     void Start ()
     {
         memoryGame = GameObject.Find(MemoryGame.MEMORY_GAME).GetComponent<MemoryGame>();
+        itemNameSound = gameObject.AddComponent<AudioSource>();
         defaultScale = gameObject.transform.localScale;
         // Grows 20%: a scale of 1 becomes 1.2.
         maxScale = defaultScale + defaultScale * 2f / 10f;
     }
 
     public void Play() {
+        itemNameSound.clip = Resources.Load("Sounds/" + Constants.language + "/names/" + gameObject.name) as AudioClip;
+        itemNameSound.Play();
     }
 
     /// <summary>

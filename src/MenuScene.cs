@@ -67,6 +67,7 @@ public class MenuScene : MonoBehaviour
 		});
 		
 		AdMAnager.GetInstance().RequestInterstitial();
+		AdMAnager.GetInstance().InitAdmob();
 		
 	}
 
@@ -193,7 +194,7 @@ public class MenuScene : MonoBehaviour
 						languageItems [1].Init (Constants.languageText[1], false);
 					}
 				} else {
-					languageItems [1].Init (Constants.languageText[0], false);
+					languageItems [1].Init (Constants.languageText[1], false);
 				}
 				
 			} else {
