@@ -62,7 +62,7 @@ public class EventDelegate
 		list.Add(new EventDelegate(callback));
 	}
 
-	public static void Execute(List<EventDelegate> list)
+	internal static void Execute(List<EventDelegate> list)
 	{
 		foreach (EventDelegate eventDelegate in list.ToArray()) {
 			eventDelegate.callback();
@@ -108,13 +108,12 @@ public class SpringPanel : MonoBehaviour
 	public Vector3 target;
 	public float strength;
 
-	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
+	public static void Begin(GameObject go, Vector3 pos, float strength)
 	{
 		SpringPanel spring = go.GetComponent<SpringPanel>() ?? go.AddComponent<SpringPanel>();
 		spring.target = pos;
 		spring.strength = strength;
 		spring.enabled = true;
-		return spring;
 	}
 
 	void Update()

@@ -13,7 +13,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<Object> destroyed = new List<Object>();
+		internal static readonly List<Object> destroyRequests = new List<Object>();
 		internal static readonly List<(MonoBehaviour target, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
 		static readonly List<GameObject> taps = new List<GameObject>();
 		static HashSet<KeyCode> keysNext = new HashSet<KeyCode>();
@@ -49,7 +49,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			objects.Clear();
-			destroyed.Clear();
+			destroyRequests.Clear();
 			invokes.Clear();
 			taps.Clear();
 			keysNext.Clear();
@@ -125,10 +125,10 @@ namespace UnityEngine
 					Call(invoke.target, invoke.method);
 				}
 			}
-			foreach (Object obj in destroyed.ToList()) {
+			foreach (Object obj in destroyRequests.ToList()) {
 				Remove(obj);
 			}
-			destroyed.Clear();
+			destroyRequests.Clear();
 			if (pendingScene != null) {
 				foreach (GameObject go in objects.Where(go => go.transform.parent == null && !go.kept).ToList()) {
 					Remove(go);

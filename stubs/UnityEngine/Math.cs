@@ -83,11 +83,6 @@ namespace UnityEngine
 		{
 			return new Vector3(a.x / d, a.y / d, a.z / d);
 		}
-
-		public override string ToString()
-		{
-			return "(" + x.ToString("0.00", CultureInfo.InvariantCulture) + ", " + y.ToString("0.00", CultureInfo.InvariantCulture) + ", " + z.ToString("0.00", CultureInfo.InvariantCulture) + ")";
-		}
 	}
 
 	public struct Color

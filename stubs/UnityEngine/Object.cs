@@ -81,7 +81,7 @@ namespace UnityEngine
 		/// </summary>
 		public static void Destroy(Object obj)
 		{
-			Engine.destroyed.Add(obj);
+			Engine.destroyRequests.Add(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
