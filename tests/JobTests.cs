@@ -31,7 +31,7 @@ public class JobTests : Play
 		Assert.Equal("German", Prefs.GetLanguage());
 
 		Tap("Language(Clone)", 2);
-		Assert.False(Find("Language(Clone)", 1).GetComponent<LanguageObject>().frameSprite.gameObject.activeSelf);
+		Assert.True(Find("Language(Clone)", 2).GetComponent<LanguageObject>().frameSprite.gameObject.activeSelf);
 		Assert.Equal("German", Constants.language);
 
 		Restart();
