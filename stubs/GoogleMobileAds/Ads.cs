@@ -29,66 +29,68 @@ namespace GoogleMobileAds.Api
 	{
 	}
 
-	public class InterstitialAd
+	/// <summary>
+	/// What both kinds of ad share: loading, which here succeeds at once, and printing.
+	/// </summary>
+	public abstract class AdView
 	{
+		readonly string kind;
 		readonly string adUnitId;
 
 		public event EventHandler<EventArgs> AdLoaded;
-		public event EventHandler<EventArgs> AdClosed;
 
 		/// <summary>
 		/// Never raised: loading here never fails.
 		/// </summary>
 		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad { add { } remove { } }
 
-		public InterstitialAd(string adUnitId)
+		protected AdView(string kind, string adUnitId)
 		{
+			this.kind = kind;
 			this.adUnitId = adUnitId;
 		}
 
 		public void LoadAd(AdRequest request)
 		{
-			Console.WriteLine("ads: interstitial " + adUnitId + " loaded");
+			Print("loaded");
 			AdLoaded?.Invoke(this, EventArgs.Empty);
+		}
+
+		protected void Print(string what)
+		{
+			Console.WriteLine("ads: " + kind + " " + adUnitId + " " + what);
+		}
+	}
+
+	public class InterstitialAd : AdView
+	{
+		public event EventHandler<EventArgs> AdClosed;
+
+		public InterstitialAd(string adUnitId) : base("interstitial", adUnitId)
+		{
 		}
 
 		public void Show()
 		{
-			Console.WriteLine("ads: interstitial " + adUnitId + " shown");
+			Print("shown");
 			AdClosed?.Invoke(this, EventArgs.Empty);
 		}
 	}
 
-	public class BannerView
+	public class BannerView : AdView
 	{
-		readonly string adUnitId;
-
-		public event EventHandler<EventArgs> AdLoaded;
-
-		/// <summary>
-		/// Never raised: loading here never fails.
-		/// </summary>
-		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad { add { } remove { } }
-
-		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base("banner", adUnitId)
 		{
-			this.adUnitId = adUnitId;
-		}
-
-		public void LoadAd(AdRequest request)
-		{
-			Console.WriteLine("ads: banner " + adUnitId + " loaded");
-			AdLoaded?.Invoke(this, EventArgs.Empty);
 		}
 
 		public void Show()
 		{
-			Console.WriteLine("ads: banner " + adUnitId + " shown");
+			Print("shown");
 		}
 
 		public void Destroy()
 		{
-			Console.WriteLine("ads: banner " + adUnitId + " destroyed");
+			Print("destroyed");
 		}
 	}
 }

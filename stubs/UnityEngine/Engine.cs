@@ -149,8 +149,7 @@ namespace UnityEngine
 
 		static bool Live(MonoBehaviour behaviour)
 		{
-			return behaviour.enabled && behaviour.gameObject.activeInHierarchy && objects.Contains(behaviour.gameObject)
-				&& behaviour.gameObject.components.Contains(behaviour);
+			return behaviour.enabled && behaviour.gameObject.activeInHierarchy;
 		}
 
 		static void Remove(Object obj)
