@@ -76,6 +76,7 @@ public class JobTests : Play
 	{
 		Room(1);
 		Assert.Equal(new[] { "ball", "book", "teddy" }, Level.carouselScript.carouselItems.Select(e => e.GetComponent<CarouselItem>().itemGameObject.name).OrderBy(n => n));
+		Assert.Equal(new[] { 0f, 150f, 300f }, Level.carouselScript.carouselItems.Select(e => e.transform.localPosition.x));
 		Tap("lamp");
 		Assert.Equal(3, Level.itemsList.Count);
 

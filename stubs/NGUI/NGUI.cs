@@ -76,6 +76,14 @@ public class UIGrid : MonoBehaviour
 	public float cellHeight = 200;
 
 	/// <summary>
+	/// Lays out the children that are there when the grid starts.
+	/// </summary>
+	void Start()
+	{
+		Reposition();
+	}
+
+	/// <summary>
 	/// Places the active children in one row, a cell apart.
 	/// </summary>
 	public void Reposition()
