@@ -11,12 +11,20 @@ public static class Program
 {
 	const string Help = "commands: tap NAME [N], key KEY, wait SECONDS, show, quit";
 
-	public static void Main()
+	/// <summary>
+	/// Registers the scenes and loads the menu, as the engine does at launch.
+	/// </summary>
+	public static void Start()
 	{
 		Scenes.Register();
 		Application.LoadLevel("MenuScene");
 		Engine.Frame();
 		Engine.Frame();
+	}
+
+	public static void Main()
+	{
+		Start();
 		Console.WriteLine(Help);
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null) {

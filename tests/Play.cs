@@ -24,7 +24,6 @@ public abstract class Play : IDisposable
 		CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
 		typeof(Facebook.FB).GetProperty("IsInitialized").SetValue(null, false);
 		Console.SetOut(output);
-		Scenes.Register();
 		Restart();
 	}
 
@@ -34,9 +33,7 @@ public abstract class Play : IDisposable
 	protected static void Restart()
 	{
 		Engine.Reset();
-		Application.LoadLevel("MenuScene");
-		Engine.Frame();
-		Engine.Frame();
+		Program.Start();
 	}
 
 	protected string Printed {
