@@ -30,6 +30,10 @@ public class AdMAnager
 	public void RequestInterstitial ()
 	{
 		String adId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+		// Destroying the previous interstitial keeps repeated requests from stacking them.
+		if (interstitialAdView != null) {
+			interstitialAdView.Destroy();
+		}
 		interstitialAdView = new InterstitialAd (adId);
 		interstitialAdView.AdFailedToLoad += HandleAdFailedToLoadInter;
 		interstitialAdView.AdLoaded += HandleAdLoadedInter;

@@ -26,6 +26,7 @@ public class CarouselItem : MonoBehaviour
 		Vector3 over = Camera.main.ScreenToWorldPoint(imageGameObj.GetComponent<SpriteRenderer>().sprite.rect.size);
 		Vector3 any = Camera.main.ScreenToWorldPoint(new Vector3(7000, 7000)); 
 		over = new Vector3 (over.x - under.x, over.y - under.y);
+		any = new Vector3 (any.x - under.x, any.y - under.y);
 		var scaleItem = Mathf.Max(over.x, over.y); 
 		// Scales the preview so its larger side fits a fixed screen box of 7000 pixels, cancelling
 		// the source item's scale.

@@ -121,7 +121,7 @@ public class ItemScript : MonoBehaviour
 		if(tweenHintCurCount > tweenHinCount)
 		{
 			tweenHintCurCount = 0;
-			gameObject.renderer.sortingOrder = gameObject.renderer.sortingOrder - 10;
+			gameObject.renderer.sortingOrder = gameObject.renderer.sortingOrder - 10 * tweenHinCount;
 			return;
 		}
 			

@@ -60,7 +60,7 @@ public class LevelPackScene : MonoBehaviour {
         // Each index needs an entry in sceneNames; levelsCount above its length would throw.
         for (int i = 0; i < levelsCount; i++)
         {
-            InitLevelPicker(i, true);
+            InitLevelPicker(i, PreferenceManager.GetInstance().IsLevelOpened(i));
             CurLevelInex = i;
         }
 

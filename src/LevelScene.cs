@@ -323,7 +323,7 @@ public class LevelScene : MonoBehaviour
 			ShowStageCleared (isWin);
 		} 
 
-		timerLabel.text = levelTime.ToString (); 
+		timerLabel.text = isWin ? string.Empty : levelTime.ToString (); 
 	}
 
 	public void YouWin()
@@ -391,10 +391,10 @@ public class LevelScene : MonoBehaviour
 
 		for (int i = 0; i < 5 * allItemsList.Length; i++)
 		{
-			// The int Range upper bound is exclusive, so the last array element is never picked by
-			// a swap.
-			index1 = UnityEngine.Random.Range(0, allItemsList.Length-1);
-			index2 = UnityEngine.Random.Range(0, allItemsList.Length-1);
+			// The int Range upper bound is exclusive, so every array element can be picked by a
+			// swap.
+			index1 = UnityEngine.Random.Range(0, allItemsList.Length);
+			index2 = UnityEngine.Random.Range(0, allItemsList.Length);
 			GameObject swapObj = allItemsList[index1];
 			allItemsList[index1] = allItemsList[index2];
 			allItemsList[index2] = swapObj;
@@ -420,9 +420,9 @@ public class LevelScene : MonoBehaviour
 					}
 					break;		
 				} else {
-					// Hiding only happens on an id mismatch. A non-matching item with hide set is
-					// deactivated.
-					if (script.hide) {
+					// Hiding only happens on an id mismatch. An item with hide set whose id is not
+					// listed at all is deactivated.
+					if (script.hide && !itemsIdList.Contains (script.id)) {
 						allItemsList[i].SetActive (false);
 					}
 				}
@@ -448,8 +448,8 @@ public class LevelScene : MonoBehaviour
 
 		for (int i = 0; i < 5 * allItemsList.Length; i++)
 		{
-			index1 = UnityEngine.Random.Range(0, allItemsList.Length-1);
-			index2 = UnityEngine.Random.Range(0, allItemsList.Length-1);
+			index1 = UnityEngine.Random.Range(0, allItemsList.Length);
+			index2 = UnityEngine.Random.Range(0, allItemsList.Length);
 			GameObject swapObj = allItemsList[index1];
 			allItemsList[index1] = allItemsList[index2];
 			allItemsList[index2] = swapObj;
@@ -494,8 +494,8 @@ public class LevelScene : MonoBehaviour
 
 		for (int i = 0; i < 5 * allItemsList.Length; i++)
 		{
-			index1 = UnityEngine.Random.Range(0, allItemsList.Length-1);
-			index2 = UnityEngine.Random.Range(0, allItemsList.Length-1);
+			index1 = UnityEngine.Random.Range(0, allItemsList.Length);
+			index2 = UnityEngine.Random.Range(0, allItemsList.Length);
 			GameObject swapObj = allItemsList[index1];
 			allItemsList[index1] = allItemsList[index2];
 			allItemsList[index2] = swapObj;
@@ -527,12 +527,12 @@ public class LevelScene : MonoBehaviour
 			if (i != 0)
 			{
 				// Starts a new row every itemsCountInGrid items. The row drop uses the height of
-				// the item at index itemsCountInGrid together with the current item.
+				// the item above, itemsCountInGrid back, together with the current item.
 				if (i % this.itemsCountInGrid == 0)
 				{
 					originPoint = new Vector2(xSpawnPoint, ySpawnPoint);
 					// Range(5, 6) with ints always returns 5, so the gap is 0.5.
-					prefabVector.Set(originPoint.x, prefabVector.y - (allItemsList[this.itemsCountInGrid].renderer.bounds.size.y/ 2 + allItemsList[i].renderer.bounds.size.y/2 + UnityEngine.Random.Range(5, 6) / 10f));
+					prefabVector.Set(originPoint.x, prefabVector.y - (allItemsList[i - this.itemsCountInGrid].renderer.bounds.size.y/ 2 + allItemsList[i].renderer.bounds.size.y/2 + UnityEngine.Random.Range(5, 6) / 10f));
 				}
 				else 
 				{
@@ -586,18 +586,17 @@ public class LevelScene : MonoBehaviour
 	/// </summary>
 	public void GameHint()
 	{
-		if (hintsCount > 0)
+		if (hintsCount > 0 && itemsList.Count > 0)
 		{
 			hintsCount--;
-			// Range(0, Count - 1) with ints excludes the last item, and with one item it returns
-			// 0.
-			int randomIndex = UnityEngine.Random.Range(0, itemsList.Count - 1);
+			// Range(0, Count) with ints can pick any item, and with one item it returns 0.
+			int randomIndex = UnityEngine.Random.Range(0, itemsList.Count);
 			(itemsList[randomIndex].GetComponent("ItemScript") as ItemScript).HintTween();		
 			hintLabel.text = hintsCount.ToString();
 		} else {
 			if (hintByTime) {
 				if (itemsList.Count > 0) {
-					int randomIndex = UnityEngine.Random.Range(0, itemsList.Count - 1);
+					int randomIndex = UnityEngine.Random.Range(0, itemsList.Count);
 					(itemsList[randomIndex].GetComponent("ItemScript") as ItemScript).HintTween();	
 				}
 			}

@@ -102,7 +102,7 @@ public class MemoryGame : MonoBehaviour {
             // Shifts the origin left and up by a quarter of the grid extent, counting card size
             // plus gaps of length.
             x = gameObject.transform.position.x - ((itemsCountInGrid * boxCollider.bounds.size.x + (itemsCountInGrid - 1) * length) / 4f);
-            y = gameObject.transform.position.y + (((cardItems.Count / itemsCountInGrid) * boxCollider.bounds.size.y + (cardItems.Count / itemsCountInGrid - 1) * length) / 4f);
+            y = gameObject.transform.position.y + ((((cardItems.Count + itemsCountInGrid - 1) / itemsCountInGrid) * boxCollider.bounds.size.y + ((cardItems.Count + itemsCountInGrid - 1) / itemsCountInGrid - 1) * length) / 4f);
             gameObject.transform.position = new Vector2(x, y);
         }
 

@@ -57,7 +57,8 @@ public class JobTests : Play
 		Assert.Equal(new[] { "scene_1", "scene_2", "scene_3", "scene_4", "scene_5" }, Engine.Objects.Where(go => go.name == "picture").Select(go => go.GetComponent<UISprite>().spriteName));
 		Assert.Equal("Choose a Room", Text("title"));
 		Assert.Contains("sound: Sounds/English/stage-level", Printed);
-		Tap("overlay", 3);
+		Tap("back");
+		Room(3);
 		Assert.Equal("Level3", Engine.scene);
 
 		Restart();
@@ -158,6 +159,7 @@ public class JobTests : Play
 		Assert.Equal(3, pulses);
 		Assert.Equal(1, item.transform.localScale.x, 3);
 
+		Prefs.OpenLevel(1);
 		Escape();
 		Tap("overlay", 2);
 		Assert.False(Shown("hint"));
@@ -244,7 +246,7 @@ public class JobTests : Play
 	[Fact]
 	public void The_close_button_and_escape_leave_a_room_with_the_menu_music()
 	{
-		Room(1);
+		Room(2);
 		Tap("close");
 		Assert.Equal("LevelPackScene", Engine.scene);
 		Assert.EndsWith("sound: Music/HappyKids\nscene: LevelPackScene\nsound: Sounds/English/stage-level\n", Printed);
@@ -283,6 +285,9 @@ public class JobTests : Play
 		Engine.Run(1.6f);
 		Assert.Equal((3, 1), (loops, shots));
 		Assert.False(shot.isRuning());
+		loop.reset();
+		Engine.Frame();
+		Assert.Equal(3, loops);
 
 		loop.pause();
 		shot.reset();

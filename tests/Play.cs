@@ -72,8 +72,12 @@ public abstract class Play : IDisposable
 		Engine.Frame();
 	}
 
+	/// <summary>
+	/// Opens room N from the menu, as a player who has won the room before it.
+	/// </summary>
 	protected static void Room(int n)
 	{
+		Prefs.OpenLevel(n - 1);
 		Tap("Play");
 		Tap("overlay", n);
 	}

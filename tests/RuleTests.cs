@@ -35,6 +35,7 @@ public class RuleTests : Play
 		Level.YouWin();
 		Assert.Equal(3, Prefs.GetCurrentLevel());
 
+		Prefs.OpenLevel(4);
 		Escape();
 		Tap("overlay", 5);
 		Prefs.SetCurrentLevel(5);
@@ -102,25 +103,29 @@ public class RuleTests : Play
 	}
 
 	[Fact]
-	public void A_locked_room_shows_its_lock_and_its_button_does_nothing()
+	public void A_room_stays_locked_until_the_one_before_it_is_won()
 	{
 		Tap("Play");
 		LevelPickerItemScript picker = Find("LevelPicker(Clone)", 2).GetComponent<LevelPickerItemScript>();
-		Assert.False(picker.lockedBg.gameObject.activeSelf);
-		picker.InitLevelPickerItem("Living room", false);
+		Assert.False(Find("LevelPicker(Clone)", 1).GetComponent<LevelPickerItemScript>().lockedBg.gameObject.activeSelf);
 		Assert.True(picker.lockedBg.gameObject.activeSelf);
 		Assert.True(picker.lockedImage.gameObject.activeSelf);
 		Tap("overlay", 2);
 		Assert.Equal("LevelPackScene", Engine.scene);
+
+		Tap("overlay", 1);
+		Level.YouWin();
+		Escape();
+		Tap("overlay", 2);
+		Assert.Equal("Level2", Engine.scene);
 	}
 
 	[Fact]
-	public void Items_to_find_are_capped_get_colliders_and_unlisted_hidden_ones_go()
+	public void Items_to_find_are_capped_get_colliders_and_only_unlisted_hidden_ones_go()
 	{
 		Room(1);
 		Assert.Equal(3, Level.itemsList.Count);
 		Assert.All(Level.itemsList, i => Assert.NotNull(i.GetComponent<BoxCollider2D>()));
-		Assert.False(Shown("clock"));
 		Assert.True(Shown("lamp"));
 		Assert.Null(Find("lamp").GetComponent<BoxCollider2D>());
 
@@ -129,5 +134,15 @@ public class RuleTests : Play
 		Level.itemsCount = 2;
 		Engine.Frame();
 		Assert.Equal(2, Level.itemsList.Count);
+
+		// A quota that the listed items can't reach, so every item is looked at.
+		Escape();
+		Engine.Tap(Find("overlay", 1));
+		Level.itemsCount = 6;
+		Find("teddy").GetComponent<ItemScript>().hide = true;
+		Engine.Frame();
+		Assert.False(Shown("clock"));
+		Assert.True(Shown("teddy"));
+		Assert.Contains(Find("teddy"), Level.itemsList);
 	}
 }

@@ -42,8 +42,8 @@ using UnityEngine;
 				if (isLooping) {
 					secondsPassed += Time.deltaTime;
 					// Fires when the remainder wraps. With 1.5 s, going from 1.4 to 1.6 gives 0.1
-					// <= 1.4, so it fires once per period.
-					if ((secondsPassed % seconds) <= (secondsPassedLastTime % seconds)) {
+					// < 1.4, so it fires once per period.
+					if ((secondsPassed % seconds) < (secondsPassedLastTime % seconds)) {
 						if(this.completeTimerHandler!=null)
 						{		
 							this.completeTimerHandler();
@@ -87,6 +87,7 @@ using UnityEngine;
 		public void reset() {
 			// Does not resume playing. A finished one-shot also needs start().
 			this.secondsPassed = 0;
+			this.secondsPassedLastTime = 0;
 		}
 	}
 }

@@ -30,7 +30,7 @@ namespace GoogleMobileAds.Api
 	}
 
 	/// <summary>
-	/// What both kinds of ad share: loading, which here succeeds at once, and printing.
+	/// What both kinds of ad share: loading, which here succeeds at once, destroying and printing.
 	/// </summary>
 	public abstract class AdView
 	{
@@ -54,6 +54,11 @@ namespace GoogleMobileAds.Api
 		{
 			Print("loaded");
 			AdLoaded?.Invoke(this, EventArgs.Empty);
+		}
+
+		public void Destroy()
+		{
+			Print("destroyed");
 		}
 
 		protected void Print(string what)
@@ -86,11 +91,6 @@ namespace GoogleMobileAds.Api
 		public void Show()
 		{
 			Print("shown");
-		}
-
-		public void Destroy()
-		{
-			Print("destroyed");
 		}
 	}
 }
