@@ -66,8 +66,8 @@ public class MenuScene : MonoBehaviour
 			Application.OpenURL("market://details?id=" + TrackedBundleVersion.bundleIdentifier);
 		});
 		
-		AdMAnager.GetInstance().RequestInterstitial();
-		AdMAnager.GetInstance().InitAdmob();
+		AdManager.GetInstance().RequestInterstitial();
+		AdManager.GetInstance().InitAdmob();
 		
 	}
 

@@ -40,7 +40,7 @@ public class StageClearedScript : MonoBehaviour {
 		}else{
 			LevelScene.levelIndex = LevelScene.levelIndex+1; 
 			Application.LoadLevel("Level"+LevelScene.levelIndex);
-			AdMAnager.GetInstance().ShowInterstitalAd();
+			AdManager.GetInstance().ShowInterstitialAd();
 		}
 	}
 

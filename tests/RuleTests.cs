@@ -11,11 +11,11 @@ public class RuleTests : Play
 	[Fact]
 	public void An_interstitial_shows_on_the_first_call_then_on_every_second()
 	{
-		var ads = new AdMAnager();
+		var ads = new AdManager();
 		ads.RequestInterstitial();
 		var shown = Enumerable.Range(0, 5).Select(call => {
 			int before = Printed.Length;
-			ads.ShowInterstitalAd();
+			ads.ShowInterstitialAd();
 			return Printed.Substring(before).Contains("shown");
 		});
 		Assert.Equal(new[] { true, false, true, false, true }, shown);

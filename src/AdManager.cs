@@ -2,15 +2,15 @@ using System;
 using GoogleMobileAds.Api;
 
 
-public class AdMAnager
+public class AdManager
 {
-	private static AdMAnager instance;
+	private static AdManager instance;
 
 	private readonly int SHOW_NEXT_AD_CNT = 2;
 
 	private int nextAdIndex = 1;
 
-	public AdMAnager ()
+	public AdManager ()
 	{
 	}
 
@@ -18,10 +18,10 @@ public class AdMAnager
 	
 	public BannerView bannerView { get; set; }
 
-	public static AdMAnager GetInstance ()
+	public static AdManager GetInstance ()
 	{
 		if (instance == null) {
-			instance = new AdMAnager ();
+			instance = new AdManager ();
 		}
 				
 		return instance;
@@ -42,7 +42,7 @@ public class AdMAnager
 		interstitialAdView.LoadAd (request);
 	}
 
-	public void ShowInterstitalAd ()
+	public void ShowInterstitialAd ()
 	{
 		// Starting at 1 makes the first call show an ad; resetting to 0 afterwards shows one on
 		// every second call.
