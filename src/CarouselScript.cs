@@ -21,8 +21,8 @@ public class CarouselScript : MonoBehaviour
 	void Start()
 	{
 		// World width of one third of the screen.
-		Vector2 sceen = Camera.main.ScreenToWorldPoint (new Vector2 (Screen.width / 3, Screen.height / 3)) - Camera.main.ScreenToWorldPoint (Vector2.zero);
-		itemWidth = sceen.x;
+		Vector2 screen = Camera.main.ScreenToWorldPoint (new Vector2 (Screen.width / 3, Screen.height / 3)) - Camera.main.ScreenToWorldPoint (Vector2.zero);
+		itemWidth = screen.x;
 	}
 
 	void Update()

@@ -6,7 +6,7 @@ public class ItemScript : MonoBehaviour
 	public string itemName;
 	public bool hide;
 	private LevelScene levelScene;
-	private readonly int tweenHinCount = 3;
+	private readonly int tweenHintCount = 3;
 	private int tweenHintCurCount;
 	private readonly float moveTweenTime = 0.7f;
 	private readonly float fadeToTweenTime = 1f;
@@ -118,10 +118,10 @@ public class ItemScript : MonoBehaviour
 	public void HintTween()
 	{
 		tweenHintCurCount ++;
-		if(tweenHintCurCount > tweenHinCount)
+		if(tweenHintCurCount > tweenHintCount)
 		{
 			tweenHintCurCount = 0;
-			gameObject.renderer.sortingOrder = gameObject.renderer.sortingOrder - 10 * tweenHinCount;
+			gameObject.renderer.sortingOrder = gameObject.renderer.sortingOrder - 10 * tweenHintCount;
 			return;
 		}
 			

@@ -12,7 +12,7 @@ public class LevelPackScene : MonoBehaviour {
     public IList<GameObject> levelPickerItems = new List<GameObject>();
     private LevelPickerItemScript levelPickerItem;
 
-    public static int CurLevelInex;
+    public static int CurLevelIndex;
     public static int UnlockedItemsCount;
     public string[] sceneNames = new string[]{"Bedroom", "Living room", "random", "scene4","scene5"};
     private AudioSource characterSound;
@@ -61,7 +61,7 @@ public class LevelPackScene : MonoBehaviour {
         for (int i = 0; i < levelsCount; i++)
         {
             InitLevelPicker(i, PreferenceManager.GetInstance().IsLevelOpened(i));
-            CurLevelInex = i;
+            CurLevelIndex = i;
         }
 
         //slide panel

@@ -284,7 +284,7 @@ public class JobTests : Play
 		host.AddUpdateable(shot);
 		Engine.Run(1.6f);
 		Assert.Equal((3, 1), (loops, shots));
-		Assert.False(shot.isRuning());
+		Assert.False(shot.isRunning());
 		loop.reset();
 		Engine.Frame();
 		Assert.Equal(3, loops);
@@ -307,7 +307,7 @@ public class JobTests : Play
 		loop.start();
 		Level.AddUpdateable(loop);
 		loop.Dispose(Level);
-		Assert.False(loop.isRuning());
+		Assert.False(loop.isRunning());
 		loop.start();
 		Engine.Run(1);
 		Assert.Equal(3, loops);

@@ -72,7 +72,7 @@ using UnityEngine;
 			this.isPlay = true;
 		}
 	
-		public bool isRuning() {
+		public bool isRunning() {
 			return this.isPlay;
 		}
 		public void Dispose(LevelScene levelScene) {
