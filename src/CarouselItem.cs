@@ -22,16 +22,16 @@ public class CarouselItem : MonoBehaviour
 		imageGameObj.GetComponent<SpriteRenderer>().sprite = spriteRenderer.sprite;
 		
 		Vector3 originalScale = spriteRenderer.transform.localScale;
-		Vector3 under = Camera.main.ScreenToWorldPoint(Vector3.zero);
-		Vector3 over = Camera.main.ScreenToWorldPoint(imageGameObj.GetComponent<SpriteRenderer>().sprite.rect.size);
-		Vector3 any = Camera.main.ScreenToWorldPoint(new Vector3(7000, 7000)); 
-		over = new Vector3 (over.x - under.x, over.y - under.y);
-		any = new Vector3 (any.x - under.x, any.y - under.y);
-		var scaleItem = Mathf.Max(over.x, over.y); 
+		Vector3 origin = Camera.main.ScreenToWorldPoint(Vector3.zero);
+		Vector3 spriteSize = Camera.main.ScreenToWorldPoint(imageGameObj.GetComponent<SpriteRenderer>().sprite.rect.size);
+		Vector3 box = Camera.main.ScreenToWorldPoint(new Vector3(7000, 7000)); 
+		spriteSize = new Vector3 (spriteSize.x - origin.x, spriteSize.y - origin.y);
+		box = new Vector3 (box.x - origin.x, box.y - origin.y);
+		var scaleItem = Mathf.Max(spriteSize.x, spriteSize.y); 
 		// Scales the preview so its larger side fits a fixed screen box of 7000 pixels, cancelling
 		// the source item's scale.
-		imageGameObj.transform.localScale = new Vector3(any.x / (scaleItem * originalScale.x* imageGameObj.transform.localScale.x)
-		                                                , any.y / (scaleItem * originalScale.y * imageGameObj.transform.localScale.y));
+		imageGameObj.transform.localScale = new Vector3(box.x / (scaleItem * originalScale.x* imageGameObj.transform.localScale.x)
+		                                                , box.y / (scaleItem * originalScale.y * imageGameObj.transform.localScale.y));
 		// Alternates frame sprites for even and odd slots.
 		if (index % 2 == 0) {
 			background.spriteName = "item_frame";

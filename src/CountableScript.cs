@@ -53,13 +53,13 @@ public class CountableScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Displays levelScene.itemsCount minus the argument, so the argument is the number already
-	/// collected.
+	/// Displays levelScene.itemsCount minus the items still to find, so the label shows the number
+	/// already collected.
 	/// </summary>
-	public void SetCountableLabel(int itemsCount)
+	public void SetCountableLabel(int itemsLeft)
 	{
 		levelScene = Camera.main.GetComponent ("LevelScene") as LevelScene;
-		countableLabel.text = (levelScene.itemsCount - itemsCount).ToString ();
+		countableLabel.text = (levelScene.itemsCount - itemsLeft).ToString ();
 	}
 
 	public void SetColorCountableLabel(int coloredItemsCount)

@@ -44,8 +44,8 @@ public class ItemScript : MonoBehaviour
 			
 				if(levelScene.countable || !levelScene.itemColor.Equals(string.Empty))
 				{
-					// Shows the count after this item is gone, as its id is removed below.
-					// Example: 5 ids left shows 4.
+					// Passes the ids left after this item, as its id is removed below.
+					// Example: 5 ids left passes 4.
 					levelScene.countableScript.SetCountableLabel(levelScene.itemsIdList.Count - 1);
 					sound = gameObject.AddComponent<AudioSource>();
 					sound.clip = Resources.Load("Sounds/" + Constants.language + "/numbers/"  +levelScene.soundNameIndex) as AudioClip;

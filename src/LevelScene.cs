@@ -211,11 +211,11 @@ public class LevelScene : MonoBehaviour
 
 	private void playColorSoundColor () {
 		// Uses a new AudioSource each time, so it does not cut off characterSound.
-		AudioSource soundColorNumber = gameObject.AddComponent<AudioSource>();
+		AudioSource soundColor = gameObject.AddComponent<AudioSource>();
 
-		soundColorNumber.clip = Resources.Load ("Sounds/" + Constants.language + "/colors/" + itemColor) as AudioClip;
-		soundColorNumber.Play ();		
-		Invoke ("playColorDescriptionEnd", soundColorNumber.clip.length);
+		soundColor.clip = Resources.Load ("Sounds/" + Constants.language + "/colors/" + itemColor) as AudioClip;
+		soundColor.Play ();		
+		Invoke ("playColorDescriptionEnd", soundColor.clip.length);
 	}
 
 	private void playColorDescriptionEnd () {
@@ -555,7 +555,7 @@ public class LevelScene : MonoBehaviour
 	{
 		GameObject countableClone = NGUITools.AddChild(uiCamera.gameObject, countablePrefab);
 		countableScript = countableClone.GetComponent("CountableScript") as CountableScript;
-		// The label shows itemsCount minus the number actually collected.
+		// Passes the items still to find, so the label starts at itemsCount minus those.
 		countableScript.SetCountableLabel (itemsList.Count);
 		
 		if (isColorLevel) {

@@ -10,7 +10,7 @@ public class StageClearedScript : MonoBehaviour {
 	public UILabel stageCleared, stageFailed;
 	private static readonly string HAPPY_GRANDMOTHER = "happyGrandmother";
 	private static readonly string SAD_GRANDMOTHER = "sadGrandMother";
-	private Util.Timer timerHappyHungerProgressBar;
+	private Util.Timer nextLevelTimer;
 	private IList<Updateable> UpdateableList = new List<Updateable>();
 	private LevelScene levelScene;
 
@@ -75,9 +75,9 @@ public class StageClearedScript : MonoBehaviour {
 			
 			// Looping, so it would fire every 1.5 seconds. The first fire loads another scene,
 			// which replaces this screen.
-			timerHappyHungerProgressBar = new Util.Timer(1.5f, true, true);
-			timerHappyHungerProgressBar.completeTimerHandler += GoToNextLevel;
-			AddUpdateable(timerHappyHungerProgressBar);
+			nextLevelTimer = new Util.Timer(1.5f, true, true);
+			nextLevelTimer.completeTimerHandler += GoToNextLevel;
+			AddUpdateable(nextLevelTimer);
 		}
 
 		if(levelsCount == LevelScene.levelIndex){
