@@ -78,7 +78,7 @@ public class LevelPackScene : MonoBehaviour {
         // Each level is spaced 200 units; level 4 gives x 800, and the negated vector moves the
         // panel left.
         Vector3 panelDestination = new Vector3(level * 200, 64, 0);
-        SpringPanel.Begin(panelGameObject.gameObject, -panelDestination, 8f);
+        SpringPanel.Begin(panelGameObject, -panelDestination, 8f);
     }
 
     public void InitLevelPicker (int index, bool isOpen) {

@@ -233,7 +233,7 @@ public class LevelScene : MonoBehaviour
 		float width = background.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
 		float height = background.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
 		float worldScreenHeight = Camera.main.orthographicSize * 2f;
-		float worldScreenWidth = worldScreenHeight * (float)Screen.width / (float)Screen.height;
+		float worldScreenWidth = worldScreenHeight * Screen.width / Screen.height;
 		background.transform.localScale = new Vector2(worldScreenWidth / width, worldScreenHeight / height * 0.83f);
 	}
 
@@ -400,7 +400,6 @@ public class LevelScene : MonoBehaviour
 			allItemsList[index2] = swapObj;
 		}
 		ItemScript script = null;
-		int tempCounter = 0;
 
 		for (int i = 0; i < allItemsList.Length; i++)
 		{
@@ -411,7 +410,6 @@ public class LevelScene : MonoBehaviour
 				{
 					itemsList.Add(allItemsList [i]);
 					itemsList[itemsList.Count - 1].AddComponent("BoxCollider2D");
-					tempCounter++;
 					
 					// Returns once the quota is reached, so items later in the shuffled array are
 					// neither added nor hidden.
@@ -455,7 +453,6 @@ public class LevelScene : MonoBehaviour
 			allItemsList[index2] = swapObj;
 		}
 		ItemScript script = null;
-		int tempCounter = 0;
 
 		for (int i = 0; i < allItemsList.Length; i++)
 		{
@@ -466,7 +463,6 @@ public class LevelScene : MonoBehaviour
 				{
 					itemsList.Add(allItemsList [i]);
 					itemsList[itemsList.Count - 1].AddComponent("BoxCollider2D");
-					tempCounter++;					
 					break;		
 				} else {
 					if (script.hide) {

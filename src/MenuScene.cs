@@ -94,11 +94,9 @@ public class MenuScene : MonoBehaviour
 	}
 
 	private void ShowTitleByLang () {
-		GameObject temp = null;
 		for (int i = 0; i < titles.Length; i++) {			
 			if (titles[i].name.Equals("title-" + Constants.language)) {
-				temp = titles[i];
-				temp.SetActive(true);
+				titles[i].SetActive(true);
 			} else {
 				titles[i].SetActive(false);
 			}
